@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using LibraryRevit;
 using Autodesk.Revit.UI;
 using Rebar_Split.Properties;
-using LibraryRevit.Geometry;
 
 namespace Rebar_Split
 {
