@@ -104,6 +104,16 @@ namespace Rebar_Split.Tests
         /// </summary>
         public List<Rebar> Bars() => new FilteredElementCollector(Doc).OfClass(typeof(Rebar)).ToElements().Cast<Rebar>().OrderBy(x => x.Id.Value).ToList();
 
+        /// <summary>
+        /// Start and end of each bar along the X axis, in metres; every bar lies on that axis.
+        /// </summary>
+        public static double[] Spans(IEnumerable<Rebar> bars)
+        {
+            List<XYZ> points = bars.Select(Centerline).SelectMany(x => new[] { x.GetEndPoint(0), x.GetEndPoint(1) }).ToList();
+            Assert.All(points, x => Assert.Equal(0, x.Y, 9));
+            return points.Select(x => Math.Round(x.X * 0.3048, 6)).ToArray();
+        }
+
         public static Curve Centerline(Rebar bar) => bar.GetCenterlineCurves(false, true, true, MultiplanarOption.IncludeOnlyPlanarCurves, 0).Single();
     }
 }

@@ -59,7 +59,7 @@ namespace Rebar_Split.Tests
 
             model.Split(bar);
 
-            Assert.Equal(new[] { 0, 5, 4, 9, 8, 12.0 }, model.Bars().Select(Model.Centerline).SelectMany(x => new[] { x.GetEndPoint(0).X, x.GetEndPoint(1).X }).Select(x => System.Math.Round(x * 0.3048, 6)));
+            Assert.Equal(new[] { 0, 5, 4, 9, 8, 12.0 }, Model.Spans(model.Bars()));
         }
     }
 }

@@ -11,16 +11,6 @@ namespace Rebar_Split.Tests
 {
     public class SplitTests
     {
-        /// <summary>
-        /// Start and end of each bar along the X axis, in metres; every bar lies on that axis.
-        /// </summary>
-        static double[] Spans(IEnumerable<Rebar> bars)
-        {
-            List<XYZ> points = bars.Select(Model.Centerline).SelectMany(x => new[] { x.GetEndPoint(0), x.GetEndPoint(1) }).ToList();
-            Assert.All(points, x => Assert.Equal(0, x.Y, 9));
-            return points.Select(x => Math.Round(x.X * 0.3048, 6)).ToArray();
-        }
-
         [Fact]
         public void SplitsAStraightBarIntoLappedPieces()
         {
@@ -34,7 +24,7 @@ namespace Rebar_Split.Tests
 
             Assert.Null(model.Doc.GetElement(bar.Id));
             List<Rebar> pieces = model.Bars();
-            Assert.Equal(new[] { 0, 5, 4.5, 9.5, 9, 12 }, Spans(pieces));
+            Assert.Equal(new[] { 0, 5, 4.5, 9.5, 9, 12 }, Model.Spans(pieces));
             Assert.All(pieces, piece =>
             {
                 Assert.Equal(model.BarType.Id, piece.GetTypeId());
@@ -56,7 +46,7 @@ namespace Rebar_Split.Tests
 
             model.Split(bar);
 
-            Assert.Equal(spans, Spans(model.Bars()));
+            Assert.Equal(spans, Model.Spans(model.Bars()));
         }
 
         [Fact]
@@ -121,7 +111,7 @@ namespace Rebar_Split.Tests
 
             Assert.Contains("Error message: The reinforcement is not greater than the maximum length", output.ToString());
             Assert.Equal(new[] { shortBar.Id, bentBar.Id }, model.Bars().Select(x => x.Id));
-            Assert.Equal(new[] { 0, 4.0 }, Spans(model.Bars().Take(1)));
+            Assert.Equal(new[] { 0, 4.0 }, Model.Spans(model.Bars().Take(1)));
         }
 
         public static IEnumerable<object[]> Layouts => new[]

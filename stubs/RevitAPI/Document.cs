@@ -101,21 +101,17 @@ namespace Autodesk.Revit.DB
         public IList<Element> ToElements() => elements.ToList();
     }
 
-    public class ForgeTypeId
-    {
-        public ForgeTypeId(string typeId) { TypeId = typeId; }
-        public string TypeId { get; }
-    }
+    public class ForgeTypeId { }
 
     public static class UnitTypeId
     {
-        public static ForgeTypeId Meters { get; } = new ForgeTypeId("meters");
-        public static ForgeTypeId General { get; } = new ForgeTypeId("general");
+        public static ForgeTypeId Meters { get; } = new ForgeTypeId();
+        public static ForgeTypeId General { get; } = new ForgeTypeId();
     }
 
     public static class SpecTypeId
     {
-        public static ForgeTypeId Number { get; } = new ForgeTypeId("number");
+        public static ForgeTypeId Number { get; } = new ForgeTypeId();
     }
 
     public static class UnitUtils
