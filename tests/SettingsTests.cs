@@ -30,6 +30,7 @@ namespace Rebar_Split.Tests
 
             Assert.Equal(new[] { "10M", "12M", "25M" }, RevitTools.GetSpliceConfigRebars().Select(x => x.diameter));
             Assert.All(ViewTools.spliceLengths, x => Assert.Equal(0, x.length));
+            // The settings dialog edits the laps in metres, and a second save replaces the first.
             ViewTools.spliceLengths[0].length = 0.3;
             ViewTools.spliceLengths[2].length = 0.9;
             Save(model);
@@ -39,6 +40,7 @@ namespace Rebar_Split.Tests
 
             Assert.Equal(new[] { 0.4, 0, 0, 0.9 }, RevitTools.GetSpliceConfigRebars().Select(x => x.length));
             Assert.Equal(new[] { "10M", "12M", "16M", "25M" }, ViewTools.spliceLengths.Select(x => x.diameter));
+            // A document with nothing saved.
             new Model();
             Assert.Equal(new[] { 0.0 }, RevitTools.GetSpliceConfigRebars().Select(x => x.length));
         }
