@@ -8,7 +8,7 @@ namespace Autodesk.Revit.DB
     public class Document
     {
         Dictionary<ElementId, Element> elements = new Dictionary<ElementId, Element>();
-        Dictionary<ElementId, Element> saved;
+        Dictionary<Element, Element> saved;
         Transaction started;
         long lastId;
 
@@ -48,11 +48,12 @@ namespace Autodesk.Revit.DB
             if (started != null)
                 throw new InvalidOperationException("A transaction is already started.");
             started = transaction;
-            saved = elements.ToDictionary(x => x.Key, x => x.Value.Copy());
+            saved = elements.Values.ToDictionary(x => x, x => x.Copy());
         }
 
         /// <summary>
-        /// Ends the started transaction: a commit keeps the changes, else the document goes back to its start.
+        /// Ends the started transaction: a commit keeps the changes, else the document goes back to its start,
+        /// with the same element objects.
         /// </summary>
         internal void End(Transaction transaction, bool commit)
         {
@@ -63,7 +64,11 @@ namespace Autodesk.Revit.DB
                 return;
             }
             if (!commit)
-                elements = saved;
+            {
+                elements = saved.Keys.ToDictionary(x => x.Id);
+                foreach (KeyValuePair<Element, Element> element in saved)
+                    element.Key.Restore(element.Value);
+            }
             started = null;
             saved = null;
         }

@@ -1,6 +1,7 @@
 // Stand-in for Revit's API: element ids, elements, parameters and views.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Autodesk.Revit.DB.ExtensibleStorage;
 
 namespace Autodesk.Revit.DB
@@ -67,6 +68,13 @@ namespace Autodesk.Revit.DB
             Element copy = (Element)MemberwiseClone();
             copy.entities = new Dictionary<Guid, Entity>(entities);
             return copy;
+        }
+
+        internal void Restore(Element saved)
+        {
+            for (Type type = GetType(); type != typeof(object); type = type.BaseType)
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    field.SetValue(this, field.GetValue(saved));
         }
     }
 

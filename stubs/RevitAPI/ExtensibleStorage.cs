@@ -36,9 +36,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public SchemaBuilder(Guid guid) { this.guid = guid; }
 
-        internal string SchemaName { get; private set; }
-
-        public void SetSchemaName(string schemaName) { SchemaName = schemaName; }
+        // The name only labels the schema in Revit's own tools.
+        public void SetSchemaName(string schemaName) { }
 
         public FieldBuilder AddMapField(string fieldName, Type keyType, Type valueType)
         {
@@ -54,15 +53,12 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         }
     }
 
+    /// <summary>
+    /// The spec tells Revit which units a value may be read in; this stand-in keeps values as given.
+    /// </summary>
     public class FieldBuilder
     {
-        internal ForgeTypeId Spec { get; private set; }
-
-        public FieldBuilder SetSpec(ForgeTypeId specTypeId)
-        {
-            Spec = specTypeId;
-            return this;
-        }
+        public FieldBuilder SetSpec(ForgeTypeId specTypeId) => this;
     }
 
     public class Field
