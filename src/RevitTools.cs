@@ -32,7 +32,7 @@ namespace Rebar_Split
         public static List<SpliceConfigRebar> GetSpliceConfigRebars()
         {
             List<Element> types = GetTypesRebarId();
-            if (types == null)
+            if (types == null || types.Count == 0)
             {
                 TaskDialog.Show("Quaviria Ingenieros", "There is no type of reinforcement loaded in the model.");
                 return null;

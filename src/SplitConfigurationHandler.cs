@@ -30,10 +30,12 @@ namespace Rebar_Split
                 catch (Exception ex)
                 {
                     // The form is made not-topmost while the dialog shows, so the error message is
-                    // not hidden behind it.
-                    QuaviriaApp.m_MyForm.Topmost = false; ;
+                    // not hidden behind it. It may already be closed, so it is checked for null.
+                    if (QuaviriaApp.m_MyForm != null)
+                        QuaviriaApp.m_MyForm.Topmost = false; ;
                     TaskDialog.Show("Rebar Match: Error", "An error has occured. Cannot Split Configuration");
-                    QuaviriaApp.m_MyForm.Topmost = true;
+                    if (QuaviriaApp.m_MyForm != null)
+                        QuaviriaApp.m_MyForm.Topmost = true;
                 }
 
             }

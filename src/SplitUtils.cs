@@ -24,6 +24,13 @@ namespace Rebar_Split
             // Passes the length of the first trimmed curve, not the total, because an arc is
             // evaluated as a fraction of this value.
             data.firtsCurve = GetFirtsCurve(r, curves, allCurves, data.curve.Length);
+            // No cut fits inside the curve, so the bar is left as it is with the same message.
+            if (data.firtsCurve == null)
+            {
+                TaskDialog.Show("Error message", "The reinforcement is not greater than the maximum length");
+                data.totalLength = 0;
+                return data;
+            }
             data.firtslength = data.firtsCurve.Length;
             // The lap length is added before counting, since every splice lengthens the total
             // amount of bar to be covered.
