@@ -20,6 +20,10 @@ namespace Rebar_Split
             // Returns 0 when the summed curves do not exceed the summed maximum lengths, so
             // callers see a zero total rather than an exception.
             data.totalLength = GetRebarLength(allCurves);
+            if (data.totalLength == 0)
+            {
+                return data;
+            }
             data.curve = curves.FirstOrDefault();
             // Passes the length of the first trimmed curve, not the total, because an arc is
             // evaluated as a fraction of this value.
