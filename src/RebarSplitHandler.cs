@@ -28,7 +28,7 @@ namespace Rebar_Split
                     // null.
                     if (QuaviriaApp.m_MyForm != null)
                     {
-                        QuaviriaApp.m_MyForm.Topmost = false; ;
+                        QuaviriaApp.m_MyForm.Topmost = false;
                     }
                     TaskDialog.Show("Rebar Split: Error", "An error has occured. Cannot Split");
                     if (QuaviriaApp.m_MyForm != null)

@@ -32,7 +32,7 @@ namespace Rebar_Split
                     // The form is made not-topmost while the dialog shows, so the error message is
                     // not hidden behind it. It may already be closed, so it is checked for null.
                     if (QuaviriaApp.m_MyForm != null)
-                        QuaviriaApp.m_MyForm.Topmost = false; ;
+                        QuaviriaApp.m_MyForm.Topmost = false;
                     TaskDialog.Show("Rebar Match: Error", "An error has occured. Cannot Split Configuration");
                     if (QuaviriaApp.m_MyForm != null)
                         QuaviriaApp.m_MyForm.Topmost = true;
