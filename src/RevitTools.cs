@@ -25,8 +25,7 @@ namespace Rebar_Split
         public static List<Element> GetTypesRebarId()
         {
             FilteredElementCollector collector = new FilteredElementCollector(doc);
-            List<Element> barTypes = collector.WhereElementIsElementType().OfClass(typeof(RebarBarType)).ToElements().ToList();
-            return barTypes;
+            return collector.WhereElementIsElementType().OfClass(typeof(RebarBarType)).ToElements().ToList();
         }
 
         public static List<SpliceConfigRebar> GetSpliceConfigRebars()
@@ -70,9 +69,8 @@ namespace Rebar_Split
             {
                 return null;
             }
-            string diameter = typeNameParameter.AsString();
             SpliceConfigRebar spliceConfigRebar = new SpliceConfigRebar();
-            spliceConfigRebar.diameter = diameter;
+            spliceConfigRebar.diameter = typeNameParameter.AsString();
             spliceConfigRebar.elementId = rebarType.Id;
             spliceConfigRebar.length = length;
             spliceConfigRebar.barDiameter = rebarType.BarNominalDiameter;

@@ -260,13 +260,11 @@ namespace Rebar_Split
 
             if (curve is Line)
             {
-                Line line = Line.CreateBound(firtsPoint, lastPoint);
-                return line;
+                return Line.CreateBound(firtsPoint, lastPoint);
             }
             if (curve is Arc)
             {
-                Arc arc = Arc.Create(firtsPoint, lastPoint, mediumPoint);
-                return arc;
+                return Arc.Create(firtsPoint, lastPoint, mediumPoint);
             }
             return null;
 
