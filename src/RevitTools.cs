@@ -22,7 +22,7 @@ namespace Rebar_Split
         /// <summary>
         /// Returns every bar type element in the document.
         /// </summary>
-        public static List<Element> GetTypesRebarId()
+        public static List<Element> GetRebarTypes()
         {
             FilteredElementCollector collector = new FilteredElementCollector(doc);
             return collector.WhereElementIsElementType().OfClass(typeof(RebarBarType)).ToElements().ToList();
@@ -30,7 +30,7 @@ namespace Rebar_Split
 
         public static List<SpliceConfigRebar> GetSpliceConfigRebars()
         {
-            List<Element> types = GetTypesRebarId();
+            List<Element> types = GetRebarTypes();
             if (types == null || types.Count == 0)
             {
                 TaskDialog.Show("Quaviria Ingenieros", "There is no type of reinforcement loaded in the model.");
