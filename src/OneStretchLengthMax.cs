@@ -18,7 +18,7 @@ namespace Rebar_Split
         public static void SpliceRebar(Rebar r, IList<Curve> allCurves, IList<Curve> curves)
         {
             SplitData data = SplitUtils.GetSplitData(r, curves, allCurves);
-            // GetRebarLength has already shown the message.
+            // GetSplitData has already shown the message.
             if (data.totalLength == 0)
             {
                 return;
